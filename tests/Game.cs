@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game as the example does: the menu's saved choices, the scene, its first frame.
+/// </summary>
+static class Game
+{
+    public static GameManager Start(params (string key, int value)[] choices)
+    {
+        PlayerPrefs.DeleteAll();
+        foreach (var (key, value) in choices) PlayerPrefs.SetInt(key, value);
+        Scene.Load();
+        Engine.Run(Engine.Frame);
+        return GameManager.instance;
+    }
+
+    public static GameObject Field(string name) => (GameObject)typeof(GameManager).GetField(name).GetValue(GameManager.instance);
+
+    public static GameObject[] Clones() => Engine.Roots.Where(g => g.name.EndsWith("(Clone)")).ToArray();
+
+    /// <summary>What the engine's devices print while the action runs.</summary>
+    public static string Output(Action action)
+    {
+        var console = Console.Out;
+        var printed = new StringWriter();
+        Console.SetOut(printed);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return printed.ToString();
+    }
+}
