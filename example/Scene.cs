@@ -63,6 +63,7 @@ public static class Scene
             var sound = creature.AddComponent<DragonSound>();
             sound.dragonfly = Clip("dragonfly");
             sound.dragonroar = Clip("dragonroar");
+            sound.lionroar = Clip("lionroar");
         }
 
         for (int i = 0; i < 6; i++) Make("Level" + (i + 1), false, gm.Levels).AddComponent<LevelStats>().time = 120 + 30 * i;

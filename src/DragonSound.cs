@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DragonSound : MonoBehaviour {
 
-    public AudioClip dragonfly, dragonroar;
+    public AudioClip dragonfly, dragonroar, lionroar;
 
 	// Use this for initialization
 	void Start () {
@@ -25,8 +25,7 @@ public class DragonSound : MonoBehaviour {
 
     public void LionRoar()
     {
-
-
+        gameObject.GetComponent<AudioSource>().PlayOneShot(lionroar);
     }
 
 }

@@ -226,12 +226,13 @@ public class GameManager : MonoBehaviour
         TimerUI.instance.myTime = targetTime;
 
         // From level index 5 onward, enemies spawn 2 seconds after start without waiting for
-        // HideInfoPanel. Lower levels rely on HideInfoPanel to start spawning.
+        // HideInfoPanel. Lower levels rely on HideInfoPanel to start spawning. As there, mode 2
+        // gets flying enemies at CarSpawnAi points and all other modes ground enemies.
         if (levelNo >= 5)
         {
             UIManager.instance.MissileLaunch(false);
             AudioListener.volume = 1f;
-            Invoke("SpawnEnemy", 2f);
+            Invoke(mode != 2 ? "SpawnEnemy" : "SpawnEnemyCarAi", 2f);
         }
         switch (mode)
         {

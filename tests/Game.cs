@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// Starts the game as the example does: the menu's saved choices, the scene, its first frame.
@@ -20,6 +22,14 @@ static class Game
     public static GameObject Field(string name) => (GameObject)typeof(GameManager).GetField(name).GetValue(GameManager.instance);
 
     public static GameObject[] Clones() => Engine.Roots.Where(g => g.name.EndsWith("(Clone)")).ToArray();
+
+    /// <summary>Enemies were made, each a clone of a prefab in the named GameManager array.</summary>
+    public static void AssertClonesOf(string pool)
+    {
+        var prefabs = ((IEnumerable)typeof(GameManager).GetField(pool).GetValue(GameManager.instance)).Cast<UnityEngine.Object>().Select(p => p.name + "(Clone)");
+        Assert.NotEmpty(Clones());
+        Assert.All(Clones(), enemy => Assert.Contains(enemy.name, prefabs));
+    }
 
     /// <summary>What the engine's devices print while the action runs.</summary>
     public static string Output(Action action)

@@ -33,4 +33,36 @@ public class LevelStartTests
         Assert.Equal(gm.spawnedEnemy.Length, Game.Clones().Length);
         Assert.All(Game.Clones(), enemy => Assert.Contains(enemy.transform.position, points));
     }
+
+    [Theory]
+    [InlineData(1, 0, "tankRobotPlayer", "MacRobotCanvas")]
+    [InlineData(2, 0, "heliplayer", "heli_canvas")]
+    [InlineData(2, 1, "jetPlayer", "jet_Canvas")]
+    [InlineData(2, 2, "spaceshipPlayer", "spaceshipCanvas")]
+    public void VehicleModesStartInTheirFormWithoutTransformButtons(int mode, int air, string form, string canvas)
+    {
+        var gm = Game.Start(("mode", mode), ("air", air));
+
+        Assert.Same(Game.Field(form), gm.activePlayer);
+        Assert.Same(gm.activePlayer, gm.bl_MiniMap.m_Target);
+        Assert.True(Game.Field(form).activeSelf);
+        Assert.True(Game.Field(canvas).activeSelf);
+        Assert.False(gm.robotPlayer.activeSelf);
+        Assert.False(gm.mainCamera.activeSelf);
+        Assert.All(gm.transformBtn, button => Assert.False(button.activeSelf));
+    }
+
+    [Theory]
+    [InlineData(0, "CurrentLevel", "enemies")]
+    [InlineData(2, "CurrentLevel_Air", "FlyingEnemy")]
+    public void FromLevelSixEnemiesComeTwoSecondsAfterStart(int mode, string levelKey, string pool)
+    {
+        var gm = Game.Start(("mode", mode), (levelKey, 5));
+
+        Assert.False(UIManager.instance.missileLaunch.activeSelf);
+        Engine.Run(1.9f);
+        Assert.Empty(Game.Clones());
+        Engine.Run(0.2f);
+        Game.AssertClonesOf(pool);
+    }
 }
