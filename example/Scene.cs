@@ -56,7 +56,6 @@ public static class Scene
         gm.levelbar.AddComponent<TimerUI>().timeText = gm.levelbar.AddComponent<Text>();
         gm.levelfailedsound.AddComponent<AudioSource>().clip = Clip("levelfailed");
         gm.levelfailedsound.AddComponent<DisableObject>().time = 3;
-        gm.levelcompletesound.AddComponent<AudioSource>().clip = Clip("levelcomplete");
         foreach (var creature in new[] { gm.dragonplayer, gm.lionPlayer })
         {
             creature.AddComponent<AudioSource>();
