@@ -177,8 +177,10 @@ public class GameManager : MonoBehaviour
     void Start()
     {
         // Both arrays are sized once from the Inspector value. Later code that shrinks
-        // alwaysActiveEnemies to 1 leaves their length unchanged.
+        // alwaysActiveEnemies to 1 leaves their length unchanged. randomPoints starts at -1, a
+        // point that does not exist, so every spawn point is free at first.
         randomPoints = new int[alwaysActiveEnemies];
+        System.Array.Fill(randomPoints, -1);
         spawnedEnemy = new Transform[alwaysActiveEnemies];
 
         generalUI.gameObject.SetActive(true);
@@ -306,20 +308,19 @@ public class GameManager : MonoBehaviour
         // with advanced outside 0 to 2, places nothing and keeps the loop running.
         while (Count < alwaysActiveEnemies)
         {
-            // Random.Range with int arguments excludes the upper bound, so with childCount - 1 the
-            // last child of spawnPoints is never chosen as a spawn point.
-            int spawnRand = UnityEngine.Random.Range(0, spawnPoints.childCount - 1);
+            // Random.Range with int arguments excludes the upper bound, so every child of
+            // spawnPoints can be chosen as a spawn point.
+            int spawnRand = UnityEngine.Random.Range(0, spawnPoints.childCount);
 
             // A point already recorded in randomPoints is rejected and the loop draws again. The
             // loop only ends once alwaysActiveEnemies distinct points are found, so spawnPoints
-            // needs at least alwaysActiveEnemies + 1 children or this never returns.
+            // needs at least alwaysActiveEnemies children or this never returns.
             if (CheckSpawnRand(spawnRand))
             {
                 if (mode == 0 || mode == 1 || mode == 4)
                 {
                     // Recording the point before spawning lets CheckSpawnRand reject it for the
-                    // rest of this call. randomPoints starts zero-filled, so point 0 counts as
-                    // taken until it is overwritten.
+                    // rest of this call.
                     randomPoints[Count] = spawnRand;
                     // The prefab index comes from the previous iteration's draw, so the first
                     // enemy uses whatever randomEnemy already held (0 on the first call). The next
@@ -372,9 +373,8 @@ public class GameManager : MonoBehaviour
         // component has to clear it to allow a further spawn.
         if (!spOnce)
         {
-            // spawnCounter picks one point for this call. The shared exclusive upper bound means
-            // the last child of spawnPoints is never used here either.
-            spawnCounter = UnityEngine.Random.Range(0, spawnPoints.childCount - 1);
+            // spawnCounter picks one point for this call, from every child of spawnPoints.
+            spawnCounter = UnityEngine.Random.Range(0, spawnPoints.childCount);
             randomEnemy = UnityEngine.Random.Range(0, enemyCounter);
             advancedEnemy = UnityEngine.Random.Range(0, advancedCounter1);
             advancedEnemy2 = UnityEngine.Random.Range(0, advancedCounter2);
@@ -813,12 +813,12 @@ public class GameManager : MonoBehaviour
 
 
         }
-        // Jet, heli and spaceship are turned on where they are. Their position is not copied from
-        // the transformation model.
         if (player_num == 2)
         {
             if (robotselection == 0)
             {
+                jetPlayer.transform.position = RobotToJet.transform.position;
+                jetPlayer.transform.rotation = RobotToJet.transform.rotation;
                 RobotToJet.gameObject.SetActive(false);
                 jetPlayer.gameObject.SetActive(true);
                 jet_Canvas.SetActive(true);
@@ -827,6 +827,8 @@ public class GameManager : MonoBehaviour
             }
             else if (robotselection == 1)
             {
+                heliplayer.transform.position = RobotToHeli.transform.position;
+                heliplayer.transform.rotation = RobotToHeli.transform.rotation;
                 RobotToHeli.gameObject.SetActive(false);
                 heliplayer.gameObject.SetActive(true);
                 heli_canvas.SetActive(true);
@@ -835,6 +837,8 @@ public class GameManager : MonoBehaviour
             }
             else
             {
+                spaceshipPlayer.transform.position = RobotTospaceship.transform.position;
+                spaceshipPlayer.transform.rotation = RobotTospaceship.transform.rotation;
                 RobotTospaceship.gameObject.SetActive(false);
                 spaceshipPlayer.gameObject.SetActive(true);
                 spaceshipCanvas.SetActive(true);
@@ -951,9 +955,8 @@ public class GameManager : MonoBehaviour
     public void SpawnEnemyCarAi()
     {
 
-        // With the exclusive integer upper bound, the last entry of CarSpawnAi is never used, so
-        // the array needs at least two entries.
-        int rand = UnityEngine.Random.Range(0, CarSpawnAi.Length - 1);
+        // The integer upper bound is exclusive, so every entry of CarSpawnAi can be picked.
+        int rand = UnityEngine.Random.Range(0, CarSpawnAi.Length);
         // This picks index 0 or 1, so FlyingEnemy needs at least two entries.
         int randtype = UnityEngine.Random.Range(0, 2);
         Instantiate(FlyingEnemy[randtype], CarSpawnAi[rand].transform.position, CarSpawnAi[rand].transform.rotation);

@@ -32,7 +32,7 @@ public class TransformTests
             var parts = Forms.First(f => f[0] == name).Select(Game.Field).ToArray();
             var (form, model) = (parts[0], parts[1]);
 
-            // The model moves while its animation plays; the ground forms take its final pose.
+            // The model moves while its animation plays; the form takes its final pose.
             log += Game.Output(() =>
             {
                 gm.Transformation(2 * i);
@@ -47,7 +47,7 @@ public class TransformTests
             Assert.False(gm.robotPlayer.activeSelf);
             Assert.Same(form, gm.activePlayer);
             Assert.Same(form, gm.bl_MiniMap.m_Target);
-            if (i != 1) Assert.Equal(model.transform.position, form.transform.position);
+            Assert.Equal(model.transform.position, form.transform.position);
 
             log += Game.Output(() =>
             {
