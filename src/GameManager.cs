@@ -96,7 +96,7 @@ public class GameManager : MonoBehaviour
     public GameObject freemodebar;
     public GameObject[] transformBtn;
     public GameObject enemyspawnparticle;
-    bool Airmode;
+    bool isFlying;
 
     //Spawn System
 
@@ -544,9 +544,9 @@ public class GameManager : MonoBehaviour
         }
         if (player == 2)
         {
-            // Airmode set to true makes SpawnRobotEnemy skip its spawns while the player is in a
+            // isFlying set to true makes SpawnRobotEnemy skip its spawns while the player is in a
             // flying form.
-            Airmode = true;
+            isFlying = true;
             if (robotselection == 0)
             {
                 myAudio.PlayOneShot(transformAudio[0]);
@@ -597,7 +597,7 @@ public class GameManager : MonoBehaviour
         }
         if (player == 3)
         {
-            Airmode = false;
+            isFlying = false;
             if (robotselection == 0)
             {
                 myAudio.PlayOneShot(transformAudio[1]);
@@ -671,8 +671,8 @@ public class GameManager : MonoBehaviour
             else if (robotselection == 1)
             {
               
-                // The dragon is the only ground-pair form that sets Airmode.
-                Airmode = true;
+                // The dragon is the only ground-pair form that sets isFlying.
+                isFlying = true;
                 isTransforming = true;
                 RobotToDragon.transform.position = robotPlayer.transform.position;
                 RobotToDragon.transform.rotation = robotPlayer.transform.rotation;
@@ -725,7 +725,7 @@ public class GameManager : MonoBehaviour
             {
                 isTransforming = true;
                 isDragonFly = false;
-                Airmode = false;
+                isFlying = false;
                 RobotToDragon.transform.position = dragonplayer.transform.position;
                 RobotToDragon.transform.rotation = dragonplayer.transform.rotation;
                 dragonplayer.SetActive(false);
@@ -1017,7 +1017,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void JetMode()
     {
-        Airmode = true;
+        isFlying = true;
         robotPlayer.SetActive(false);
         mainCamera.SetActive(false);
         player_Canvas.SetActive(false);
@@ -1033,7 +1033,7 @@ public class GameManager : MonoBehaviour
     }
     public void HeliMode()
     {
-        Airmode = true;
+        isFlying = true;
         robotPlayer.SetActive(false);
         mainCamera.SetActive(false);
         player_Canvas.SetActive(false);
@@ -1049,7 +1049,7 @@ public class GameManager : MonoBehaviour
     }
     public void SpaceShuttleMode()
     {
-        Airmode = true;
+        isFlying = true;
         robotPlayer.SetActive(false);
         mainCamera.SetActive(false);
         player_Canvas.SetActive(false);
@@ -1087,7 +1087,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void SpawnRobotEnemy(Vector3 pos)
     {
-        if (Airmode)
+        if (isFlying)
         {
             return;
         }
