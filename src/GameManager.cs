@@ -978,7 +978,7 @@ public class GameManager : MonoBehaviour
     {
         yield return new WaitForSeconds(0.04f);
 
-        foreach (char letter in instruction.ToCharArray()) //changing string into char array using "ToCharArray"
+        foreach (char letter in instruction)
         {
             Levelinfopaneltext.GetComponent<AudioSource>().Play();
             Levelinfopaneltext.text += letter;
