@@ -1,5 +1,5 @@
-// Stand-in for the game engine's UI and event types (UnityEngine.UI, UnityEngine.Events) and the
-// namespaces the scripts name in using lines; nothing is drawn, the values are kept.
+// Stand-in for the game engine's UI and event types (UnityEngine.UI, UnityEngine.Events);
+// nothing is drawn, the values are kept.
 using System;
 using System.Collections.Generic;
 
@@ -33,7 +33,3 @@ namespace UnityEngine.Events
         }
     }
 }
-
-namespace UnityEngine.SceneManagement { }
-
-namespace UnityEngine.SocialPlatforms { }
